@@ -1,0 +1,7 @@
+namespace DalraRex
+{
+	/// <summary>
+	/// Delegate definition for DalraRex.GetEditorData.
+	/// </summary>
+	public delegate EditorData GetEditorData(XTreeNode Node);
+}
