@@ -188,11 +188,6 @@ namespace DalraRex
 	}
 
 	/// <summary>
-	/// Delegate for DashStyleChanged-Event
-	/// </summary>
-	public delegate void DashStyleChangeEventHandler(object sender, DashStyleChangeEventArgs e);
-
-	/// <summary>
 	/// Delegate for SymbolShapeChanged-Event
 	/// </summary>
 	public delegate void SymbolShapeChangeEventHandler(object sender, SymbolShapeChangeEventArgs e);

@@ -2858,7 +2858,7 @@ namespace vibSIM
             this.Diag.RelTop = 0D;
             this.Diag.RelWidth = 1D;
             this.Diag.SkipRepaint = false;
-            this.Diag.Style = DalraRex.TDiagStyle.Polar;
+            this.Diag.Style = DalraRex.TDiagStyle.Normal;
             // 
             // TabTable
             // 

@@ -17,7 +17,6 @@ namespace vibSIM
 		private TProject SelTabProject = null;						// selected project for the table tab
 		private float HLGOrigWidth;
 
-		private IContainer components;
 		private Panel panel1;
 		private TabControl tabControl1;
 		private TabPage TPGraph;
@@ -719,13 +718,6 @@ namespace vibSIM
 			SelGraph.TabDecimals = (int)NUDDecimals.Value;
 			// Rebuilds the table so the values are shown with the new TabDecimals.
 			ShowData();
-		}
-
-		protected override void Dispose(bool disposing)
-		{
-			if (disposing && components != null)
-				components.Dispose();
-			base.Dispose(disposing);
 		}
 
 	}

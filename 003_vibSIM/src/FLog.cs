@@ -4,7 +4,7 @@ using System.Linq;
 using System.IO;
 using System.Windows.Forms;
 using System.Drawing;
-using vibSIMData;
+using static vibSIM.vibSIMData;
 
 namespace vibSIM
 {

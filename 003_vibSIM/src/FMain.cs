@@ -1,4 +1,4 @@
-using Data;
+using DataHandling;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -1674,7 +1674,7 @@ namespace vibSIM
       {
         PN = new XTreeNode(new DalraRex.GetNodeText(this.GetNodeText));
         PN.Tag = P;
-        PN.Style = XTreeNodeStyle.Expand;
+        PN.Style = XTreeNodeStyle.Headline;
         this.TV.Nodes.Add(PN);
       } 
       PN.UpdateText();
@@ -1825,7 +1825,7 @@ namespace vibSIM
       {
         P = vibSIMData.OpenTextFile(this.OFD.FileNames[i]);
         // A project is added only when it is non-null and the open result is Ok.
-        if ((P != null) && (vibSIMData.OpenFileResult == vibSIMErrors.TOpenFileResult.Ok))
+        if ((P != null) && (vibSIMData.OpenFileResult == vibSIMErrors.TOpenFileResult.OK))
         {
           vibSIMData.Projects.Add(P);
           this.UpdateTreeView(P);
@@ -1869,7 +1869,7 @@ namespace vibSIM
           if (this.SFD.ShowDialog() == DialogResult.OK)
           {
             vibSIMData.SaveTextFile(vibSIMData.Projects[i], this.SFD.FileName);
-            if (vibSIMData.SaveFileResult != vibSIMErrors.TSaveFileResult.Ok)
+            if (vibSIMData.SaveFileResult != vibSIMErrors.TSaveFileResult.OK)
             {
               string Msg = vibSIMData.Resources.SaveFileMsg.FindMsg(vibSIMData.SaveFileResult);
               if (Msg == "") Msg = "error";

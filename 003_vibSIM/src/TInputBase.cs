@@ -4,7 +4,6 @@ namespace vibSIM {
     using System.Timers;
     using System.Windows.Forms;
 
-    using vibSIMBaseUc;
 
     public class TInputBase {
 

@@ -2,8 +2,6 @@ namespace vibSIM {
     using System;
     using System.Windows.Forms;
 
-    using vibSIMBaseUc;
-    using GraphicControls;
 
     /// <summary>
     /// Carries one progress report from the solver to the display: status, percent done and elapsed

@@ -3,7 +3,7 @@ using System.IO;
 using System.Xml.Serialization;
 using System.Collections.ObjectModel;
 using System.Text.RegularExpressions;
-using vibSIMErrors;
+using static vibSIM.vibSIMErrors;
 using DataHandling;
 
 namespace vibSIM
