@@ -120,6 +120,7 @@ namespace vibSIM
     private Label label3;
     private ToolStripMenuItem MIFile;
     private ToolStripMenuItem MIFileOpen;
+    private ToolStripMenuItem MIFileSave;
     private ToolStripMenuItem MIFileSaveAs;
     private ToolStripMenuItem MIEdit;
     private ToolStripMenuItem MIEditAddRotor;
@@ -307,6 +308,7 @@ namespace vibSIM
       this.menuStrip1 = new System.Windows.Forms.MenuStrip();
       this.MIFile = new System.Windows.Forms.ToolStripMenuItem();
       this.MIFileOpen = new System.Windows.Forms.ToolStripMenuItem();
+      this.MIFileSave = new System.Windows.Forms.ToolStripMenuItem();
       this.MIFileSaveAs = new System.Windows.Forms.ToolStripMenuItem();
       this.toolStripMenuItem2 = new System.Windows.Forms.ToolStripSeparator();
       this.MIFileExit = new System.Windows.Forms.ToolStripMenuItem();
@@ -1207,6 +1209,7 @@ namespace vibSIM
       // 
       this.MIFile.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.MIFileOpen,
+            this.MIFileSave,
             this.MIFileSaveAs,
             this.toolStripMenuItem2,
             this.MIFileExit});
@@ -1219,6 +1222,12 @@ namespace vibSIM
       this.MIFileOpen.Name = "MIFileOpen";
       resources.ApplyResources(this.MIFileOpen, "MIFileOpen");
       this.MIFileOpen.Click += new System.EventHandler(this.MIFileOpen_Click);
+      // 
+      // MIFileSave
+      // 
+      this.MIFileSave.Name = "MIFileSave";
+      resources.ApplyResources(this.MIFileSave, "MIFileSave");
+      this.MIFileSave.Click += new System.EventHandler(this.MIFileSave_Click);
       // 
       // MIFileSaveAs
       // 
@@ -1605,6 +1614,9 @@ namespace vibSIM
         // Remember the Active...
         if (this.ActiveNode != null)
           ActiveObject = this.ActiveNode.Tag;
+        // Moving the nodes can select another node; TV_AfterSelect ignores that while
+        // TVSelection is set, so ActiveNode is kept.
+        this.TVSelection = true;
       } // if not recursion
 
       if ((NTH & NodesToHandle.Siblings) == NodesToHandle.Siblings)
@@ -1637,6 +1649,7 @@ namespace vibSIM
             this.TVSelection = false;
           } // if found
         } // if not null
+        this.TVSelection = false;
         // Start drawing...
         this.TV.ResumeLayout();
       } // if not recursion
@@ -1936,7 +1949,7 @@ namespace vibSIM
 
       string Ext = Path.GetExtension(this.SFD.FileName).ToUpper();
       // Only the .vsp extension, in any letter case, is saved. Any other extension saves nothing
-      // and shows the message for the current SaveFileResult.
+      // and shows the unknown-extension message.
       if (Ext == ".VSP")
       {
         if (vibSIMData.SaveTextFile(((TInputBase)this.TV.SelectedNode.Tag).Project, this.SFD.FileName))
@@ -1952,7 +1965,7 @@ namespace vibSIM
         MessageBox.Show(string.Format(Msg, Path.GetFileName(this.SFD.FileName)));
         return;
       } // if VSP
-      string Msg2 = vibSIMData.Resources.SaveFileMsg.FindMsg(vibSIMData.SaveFileResult);
+      string Msg2 = vibSIMData.Resources.SaveFileMsg.FindMsg(vibSIMErrors.TSaveFileResult.UnknownExtension);
       if (Msg2 == "") Msg2 = "error";
       MessageBox.Show(string.Format(Msg2, Path.GetFileName(this.SFD.FileName)));
     } // MIFileSaveAs_Click

@@ -89,7 +89,11 @@ namespace vibSIM
     }
     public override string ToText(bool ForCalculation)
     {
-      if (ForCalculation && IsSuspended) return (""); else return (ToVIN(ForCalculation));
+      if (ForCalculation && IsSuspended) return ("");
+      // For the solver the rotor number counts only rotors that are not suspended, as the rotor
+      // and excenter records do; the side file keeps the rotor's own index.
+      if (ForCalculation) pIntParam[1] = Rotor.IndexOfNotSuspended();
+      return (ToVIN(ForCalculation));
     }
     public override int Index()
     {

@@ -207,9 +207,9 @@ namespace vibSIM
 			if (this.IsSuspended)
 				return;
 			TWarnings wrns = TWarnings.none;
-			// Any project whose stored parameter 3 or version differs from 1 gets a version
-			// warning; CorrectData clamps parameter 3 to 0 or 1.
-			if ((pIntParam[3] != 1) || (pIntParam[4] != 1))
+			// Any project whose format version (parameter 4) differs from 1 gets a version
+			// warning; parameter 3 is the gravity flag.
+			if (pIntParam[4] != 1)
 				wrns |= TWarnings.VersionConflict;
 			this.pWarnings = (ulong)wrns;
 			TErrors errs = TErrors.none;
@@ -347,18 +347,17 @@ namespace vibSIM
         /// </summary>
         public override void Encode()
 		{
-			// Encode sets the counters written with the project record; pIntParam[2] ends up
+			// Encode sets the counters written with the project record; every rotor is encoded,
+			// so a suspended one is saved under its own number, while pIntParam[2] ends up
 			// holding the number of non-suspended rotors.
 			this.pIntParam[0] = 0;
             this.pIntParam[1] = 0;
             int rt = 0;
 			for (int i=0; i<Rotors.Count; i++)
 			{
+				Rotors[i].Encode();
 				if (!Rotors[i].IsSuspended)
-				{
-					Rotors[i].Encode();
 					rt ++;
-				}
 			}
 			this.pIntParam[2] = rt;
             this.Bearing.Encode();
