@@ -620,10 +620,11 @@ namespace vibSIM
 
 		private void SolverExited(object sender, EventArgs e)
 		{
-            // Output reading is stopped before the process is closed so no further output
-            // callbacks run against a disposed process.
-            Solver.CancelOutputRead();
-            Solver.WaitForExit();
+            // Waiting for the exit also waits until the redirected output is read to its end, so
+            // the last lines, the return code among them, arrive before the results are read. A
+            // solver that never started has nothing to wait for.
+            if (pSolverStatus != vibSIMErrors.TSolverStatus.SolverStartFailed)
+                Solver.WaitForExit();
             Solver.Close();
 
             Solver.Dispose();
@@ -813,12 +814,15 @@ namespace vibSIM
 			if (!System.IO.Directory.Exists(pSolverPath))
 			{
 				this.pSolverStatus = vibSIMErrors.TSolverStatus.SolverPathMissing;
+				this.pCalculating = false;
                 // Early failures raise the finished event directly, since no process will exit to
-                // trigger SolverExited.
+                // trigger SolverExited, and drop the handlers as SolverExited does.
                 if (this.SolverFinished_Event != null)
                 {
                     this.SolverFinished_Event(this, new TSolverEventArgs(pSolverStatus, pSolverProgress, pSolverElapsedTime));
                 }
+                SolverFinished_Event = null;
+                SolverProgressed_Event = null;
 				return;
 			}
 			// The random name without its dot serves as a base name that the solver extends with
@@ -838,10 +842,13 @@ namespace vibSIM
 			catch
 			{
 				this.pSolverStatus = vibSIMErrors.TSolverStatus.FileWriteError;
+				this.pCalculating = false;
                 if (this.SolverFinished_Event != null)
                 {
                     this.SolverFinished_Event(this, new TSolverEventArgs(pSolverStatus, pSolverProgress, pSolverElapsedTime));
                 }
+                SolverFinished_Event = null;
+                SolverProgressed_Event = null;
 				return;
 			}
 
@@ -872,7 +879,7 @@ namespace vibSIM
 			}
 			catch
 			{
-				this.pSolverStatus = vibSIMErrors.TSolverStatus.FileWriteError;
+				this.pSolverStatus = vibSIMErrors.TSolverStatus.SolverStartFailed;
                 // A failed start goes through the normal exit path so pCalculating is reset,
                 // temporary files are deleted and listeners are told.
                 SolverExited(this, new EventArgs());
