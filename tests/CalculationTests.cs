@@ -53,7 +53,7 @@ namespace vibSIM.Tests
                 R.Excenter1.InitRPM = 60;
             }
             string fn = Path.Combine(Dir, "motion.alp");
-            File.WriteAllText(fn, "0 0\n0.1 36\n");
+            File.WriteAllText(fn, "0 0\n0.1 0.5\n");
             P.Rotors[1].Excenter2Actualisation.FileName = fn;
             P.Rotors[0].ItemIsSuspended = true;
             return P;
@@ -118,11 +118,11 @@ namespace vibSIM.Tests
                 Assert.True(P.HasValidResult);
                 Assert.Equal(101, P.Time.Length);
             }
-            // Rotor 2 turns 360°/s from 0°, and its excenter 2 follows the motion table.
-            Assert.Equal(36, P.Rotors[1].phi[0][100], 6);
-            Assert.Equal(360, P.Rotors[1].phi[1][100], 6);
-            Assert.Equal(36, P.Rotors[1].alpha[0][100], 6);
-            Assert.Equal(360, P.Rotors[1].alpha[1][50], 6);
+            // Rotor 2 turns once a second from 0, and its excenter 2 follows the motion table.
+            Assert.Equal(0.2 * Math.PI, P.Rotors[1].phi[0][100], 6);
+            Assert.Equal(2 * Math.PI, P.Rotors[1].phi[1][100], 6);
+            Assert.Equal(0.5, P.Rotors[1].alpha[0][100], 6);
+            Assert.Equal(5, P.Rotors[1].alpha[1][50], 6);
             Assert.NotEqual(0, P.Frame.x[0][100]);
             Assert.Equal(new[] { "vibTAN_e56.exe" }, Directory.GetFiles(SolverDir).Select(Path.GetFileName));
 

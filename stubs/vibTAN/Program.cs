@@ -6,10 +6,11 @@
 // bearing's springs c and dampers b. Friction acts against the frame's velocity with the forces
 // mu*m*g + F (x, y) and the moment mu_psi*m*g*1m + M_psi (psi); gravity pulls in -y when the project
 // sets it. Each active rotor turns in its direction (not set counts as positive) at excenter 1's
-// initial speed from its initial position; excenter 2 sits at that angle plus alpha(t) from the
-// motion table (linear between its points) or plus its own initial position. Each excenter pulls
-// with m*r*omega^2 at its rotor's position. Classical Runge-Kutta with a fixed step no larger than
-// the time increment. Angles phi and alpha are written in degrees, as they are entered.
+// initial speed from its initial position (degrees); excenter 2 sits at that angle plus alpha(t)
+// from the motion table (radians, linear between its points) or plus its own initial position. Each
+// excenter pulls with m*r*omega^2 at its rotor's position. Classical Runge-Kutta with a fixed step
+// no larger than the time increment. Angles phi and alpha are written in radians, as vibSIM labels
+// them.
 //
 // Output: "<base>.vou", one line per time increment: t, then for d = 0, 1, 2 the d-th time
 // derivative of x, y, psi and of phi of each active rotor, then for d = 0, 1, 2 that of alpha of each
@@ -32,7 +33,7 @@ namespace vibTAN
 
         public double Phi(double t, double t0) { return Phi0 + Dir * Omega * (t - t0); }
 
-        /// <summary>Alpha in degrees and its rate, linear between the table's points.</summary>
+        /// <summary>Alpha and its rate, linear between the table's points.</summary>
         public void MotionAt(double t, out double a, out double da)
         {
             int i = 1;
@@ -89,7 +90,7 @@ namespace vibTAN
                     else if (h[0] == 0)
                     {
                         r.Mass[h[2]] = v[0]; r.Radius[h[2]] = v[1];
-                        if (h[2] == 1) { r.Phi0 = v[3]; r.Omega = 6 * v[4]; } else r.Offset2 = v[3];
+                        if (h[2] == 1) { r.Phi0 = v[3] * Deg; r.Omega = v[4] * Math.PI / 30; } else r.Offset2 = v[3] * Deg;
                     }
                     else if (h[0] == 1) { Cx = v[0]; Cy = v[1]; Cpsi = v[2]; Bx = v[3]; By = v[4]; Bpsi = v[5]; }
                     else if (h[0] == 2) { MuX = v[0]; MuY = v[1]; MuPsi = v[2]; Fx = v[3]; Fy = v[4]; Mpsi = v[5]; }
@@ -111,7 +112,7 @@ namespace vibTAN
             int steps = (int)Math.Round((control[1] - T0) / dt);
             // Step: a tenth of the fastest period or rate of the model, at most the increment.
             double fast = new[] { Math.Sqrt(Cx / M), Math.Sqrt(Cy / M), Math.Sqrt(Cpsi / J), Bx / M, By / M, Bpsi / J }
-                .Concat(Rotors.Select(r => r.Omega * Deg)).Where(w => w > 0 && !double.IsInfinity(w)).DefaultIfEmpty(0).Max();
+                .Concat(Rotors.Select(r => r.Omega)).Where(w => w > 0 && !double.IsInfinity(w)).DefaultIfEmpty(0).Max();
             int sub = Math.Min(100000, Math.Max(1, (int)Math.Ceiling(dt * fast / 0.1)));
             Console.WriteLine("vibTAN stand-in: {0} rotors, t = {1} .. {2} s, {3} output steps, {4} sub-steps each",
                 Rotors.Count, T0, control[1], steps, sub);
@@ -186,7 +187,7 @@ namespace vibTAN
                 if (r.AlphaT != null) r.MotionAt(t, out al, out da);
                 for (int e = 1; e < 3; e++)
                 {
-                    double angle = (e == 1 ? phi : phi + al) * Deg, omega = (r.Dir * r.Omega + (e == 1 ? 0 : da)) * Deg;
+                    double angle = e == 1 ? phi : phi + al, omega = r.Dir * r.Omega + (e == 1 ? 0 : da);
                     double f = r.Mass[e] * r.Radius[e] * omega * omega, ex = f * Math.Cos(angle), ey = f * Math.Sin(angle);
                     fx += ex; fy += ey; mp += px * ey - py * ex;
                 }
