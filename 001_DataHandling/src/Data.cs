@@ -314,8 +314,7 @@ namespace DataHandling
 		private double[,] p_v;
 		private int p_cntr, p_cntc;
 		/// <summary>
-		/// Setting Rows or Cols calls Resize, which does nothing, so the size never changes after
-		/// construction.
+		/// Setting Rows or Cols resizes the matrix through Resize.
 		/// </summary>
 		public int Rows{get{return p_cntr;}set{this.Resize(value,p_cntc);}}
 		public int Cols{get{return p_cntc;}set{this.Resize(p_cntr,value);}}
@@ -340,9 +339,19 @@ namespace DataHandling
 			}
 		#endregion
 		
-		#region resizing not implemented
+		#region resizing
+		/// <summary>
+		/// New size i by k; the values that fit keep their places, new elements are 0.
+		/// </summary>
 		public void Resize(int i, int k)
 		{
+			double[,] v=new double[i,k];
+			for (int r=0; r<Math.Min(i,p_cntr); r++)
+				for (int c=0; c<Math.Min(k,p_cntc); c++)
+					v[r,c]=p_v[r,c];
+			p_v=v;
+			p_cntr=i;
+			p_cntc=k;
 		}
 		#endregion
 		

@@ -122,6 +122,7 @@ namespace DalraRex
 					{
 						for (int i=0;i<pxData.Length;i++)
 						{
+							gp.StartFigure();
 							gp.AddLine(Pos[i].X,Pos[i].Y,Pos[i].X,o.Y);
 						}
 					}
@@ -129,6 +130,7 @@ namespace DalraRex
 					{
 						for (int i=0;i<pxData.Length;i++)
 						{
+							gp.StartFigure();
 							gp.AddLine(Pos[i].X,Pos[i].Y,o.X,Pos[i].Y);
 						}
 					}

@@ -185,9 +185,7 @@ namespace DalraRex
 			Redefine(AGetNodeText);
 		}
 
-		public XTreeNode(GetNodeText AGetNodeText, int ImageIndex, int SelectedImageIndex) {
-			// The image indexes are accepted but not passed on, so this node shows the view's
-			// default images.
+		public XTreeNode(GetNodeText AGetNodeText, int ImageIndex, int SelectedImageIndex) : base ("",ImageIndex,SelectedImageIndex) {
 			Dependents=new XTreeNodeCollection(this);
 			Redefine(AGetNodeText);
 		}
@@ -199,7 +197,7 @@ namespace DalraRex
 			Redefine(AGetNodeText,AControl,AGetEditorData,ASetEditorData);
 			Dependents=new XTreeNodeCollection(this);
 		}
-		public XTreeNode(GetNodeText AGetNodeText, int ImageIndex, int SelectedImageIndex, Control AControl, GetEditorData AGetEditorData, SetEditorData ASetEditorData) {
+		public XTreeNode(GetNodeText AGetNodeText, int ImageIndex, int SelectedImageIndex, Control AControl, GetEditorData AGetEditorData, SetEditorData ASetEditorData) : base ("",ImageIndex,SelectedImageIndex) {
 			Redefine(AGetNodeText,AControl,AGetEditorData,ASetEditorData);
 			Dependents=new XTreeNodeCollection(this);
 		}
@@ -207,7 +205,7 @@ namespace DalraRex
 			Redefine(AGetNodeText,AGetEditorData,ASetEditorData);
 			Dependents=new XTreeNodeCollection(this);
 		}
-		public XTreeNode(GetNodeText AGetNodeText, int ImageIndex, int SelectedImageIndex, GetEditorData AGetEditorData, SetEditorData ASetEditorData) {
+		public XTreeNode(GetNodeText AGetNodeText, int ImageIndex, int SelectedImageIndex, GetEditorData AGetEditorData, SetEditorData ASetEditorData) : base ("",ImageIndex,SelectedImageIndex) {
 			Redefine(AGetNodeText,AGetEditorData,ASetEditorData);
 			Dependents=new XTreeNodeCollection(this);
 		}
@@ -215,7 +213,7 @@ namespace DalraRex
 			Redefine(Text,AEditor,AGetEditorData,ASetEditorData);
 			Dependents=new XTreeNodeCollection(this);
 		}
-		public XTreeNode(string Text, int ImageIndex, int SelectedImageIndex, Form AEditor, GetEditorData AGetEditorData, SetEditorData ASetEditorData) {
+		public XTreeNode(string Text, int ImageIndex, int SelectedImageIndex, Form AEditor, GetEditorData AGetEditorData, SetEditorData ASetEditorData) : base (Text,ImageIndex,SelectedImageIndex) {
 			Redefine(Text,AEditor,AGetEditorData,ASetEditorData);
 			Dependents=new XTreeNodeCollection(this);
 		}
@@ -223,7 +221,7 @@ namespace DalraRex
 			Redefine(AGetNodeText,AEditor,AGetEditorData,ASetEditorData);
 			Dependents=new XTreeNodeCollection(this);
 		}
-		public XTreeNode(GetNodeText AGetNodeText, int ImageIndex, int SelectedImageIndex, Form AEditor, GetEditorData AGetEditorData, SetEditorData ASetEditorData) {
+		public XTreeNode(GetNodeText AGetNodeText, int ImageIndex, int SelectedImageIndex, Form AEditor, GetEditorData AGetEditorData, SetEditorData ASetEditorData) : base ("",ImageIndex,SelectedImageIndex) {
 			Redefine(AGetNodeText,AEditor,AGetEditorData,ASetEditorData);
 			Dependents=new XTreeNodeCollection(this);
 		}
@@ -231,7 +229,7 @@ namespace DalraRex
 			Redefine(Text,ADialog,AGetEditorData,ASetEditorData);
 			Dependents=new XTreeNodeCollection(this);
 		}
-		public XTreeNode(string Text, int ImageIndex, int SelectedImageIndex, CommonDialog ADialog, GetEditorData AGetEditorData, SetEditorData ASetEditorData) {
+		public XTreeNode(string Text, int ImageIndex, int SelectedImageIndex, CommonDialog ADialog, GetEditorData AGetEditorData, SetEditorData ASetEditorData) : base (Text,ImageIndex,SelectedImageIndex) {
 			Redefine(Text,ADialog,AGetEditorData,ASetEditorData);
 			Dependents=new XTreeNodeCollection(this);
 		}
@@ -239,7 +237,7 @@ namespace DalraRex
 			Redefine(AGetNodeText,ADialog,AGetEditorData,ASetEditorData);
 			Dependents=new XTreeNodeCollection(this);
 		}
-		public XTreeNode(GetNodeText AGetNodeText, int ImageIndex, int SelectedImageIndex, CommonDialog ADialog, GetEditorData AGetEditorData, SetEditorData ASetEditorData) {
+		public XTreeNode(GetNodeText AGetNodeText, int ImageIndex, int SelectedImageIndex, CommonDialog ADialog, GetEditorData AGetEditorData, SetEditorData ASetEditorData) : base ("",ImageIndex,SelectedImageIndex) {
 			Redefine(AGetNodeText,ADialog,AGetEditorData,ASetEditorData);
 			Dependents=new XTreeNodeCollection(this);
 		}
@@ -253,7 +251,7 @@ namespace DalraRex
 			Substitute			 = ASubstitute;
 			Dependents=new XTreeNodeCollection(this);
 		}
-		public XTreeNode(GetNodeText AGetNodeText, int ImageIndex, int SelectedImageIndex, XTreeNode ASubstitute) {
+		public XTreeNode(GetNodeText AGetNodeText, int ImageIndex, int SelectedImageIndex, XTreeNode ASubstitute) : base ("",ImageIndex,SelectedImageIndex) {
 			Redefine(AGetNodeText);
 			Substitute			 = ASubstitute;
 			Dependents=new XTreeNodeCollection(this);
@@ -263,7 +261,7 @@ namespace DalraRex
 			Substitute			 = ASubstitute;
 			Dependents=new XTreeNodeCollection(this);
 		}
-		public XTreeNode(string Text, int ImageIndex, int SelectedImageIndex, XTreeNode ASubstitute) {
+		public XTreeNode(string Text, int ImageIndex, int SelectedImageIndex, XTreeNode ASubstitute) : base (Text,ImageIndex,SelectedImageIndex) {
 			Redefine(Text);
 			Substitute			 = ASubstitute;
 			Dependents=new XTreeNodeCollection(this);
