@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
+using static vibSIM.Tests.ProjectTests;
 
 namespace vibSIM.Tests
 {
@@ -86,11 +87,9 @@ namespace vibSIM.Tests
                 TProject P = Project(Dir);
                 vibSIMData.Projects.Add(P);
                 F.UpdateTreeView(P);
-                TreeView TV = (TreeView)F.Controls.Find("TV", true)[0];
+                TreeView TV = Find<TreeView>(F, "TV");
                 TV.SelectedNode = TV.Nodes[0];
-                ToolStripMenuItem Calculate = (ToolStripMenuItem)F.MainMenuStrip.Items[2];
-                Calculate.ShowDropDown();
-                Calculate.HideDropDown();
+                ToolStripMenuItem Calculate = Menu(F, 2);
                 Run(P, () => Calculate.DropDownItems[0].PerformClick());
 
                 Form Progress = Application.OpenForms.OfType<FSolverProgress>().Single();

@@ -32,15 +32,24 @@ namespace vibSIM.Tests
             return fn;
         }
 
-        private static ToolStripMenuItem Item(FMain F, int Menu, int Entry)
+        /// <summary>
+        /// Menu Index of F's main menu, opened and closed once, so that its items are set up as
+        /// for a user.
+        /// </summary>
+        internal static ToolStripMenuItem Menu(FMain F, int Index)
         {
-            ToolStripMenuItem M = (ToolStripMenuItem)F.MainMenuStrip.Items[Menu];
+            ToolStripMenuItem M = (ToolStripMenuItem)F.MainMenuStrip.Items[Index];
             M.ShowDropDown();
             M.HideDropDown();
-            return (ToolStripMenuItem)M.DropDownItems[Entry];
+            return M;
         }
 
-        private static T Find<T>(Control C, string Name) where T : Control
+        private static ToolStripMenuItem Item(FMain F, int Index, int Entry)
+        {
+            return (ToolStripMenuItem)Menu(F, Index).DropDownItems[Entry];
+        }
+
+        internal static T Find<T>(Control C, string Name) where T : Control
         {
             return (T)C.Controls.Find(Name, true)[0];
         }

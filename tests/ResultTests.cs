@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DalraRex;
 using Xunit;
+using static vibSIM.Tests.ProjectTests;
 
 namespace vibSIM.Tests
 {
@@ -35,25 +36,12 @@ namespace vibSIM.Tests
             Directory.Delete(Dir, true);
         }
 
-        private static T Find<T>(Control C, string Name) where T : Control
-        {
-            return (T)C.Controls.Find(Name, true)[0];
-        }
-
-        private ToolStripMenuItem Menu(int Index)
-        {
-            ToolStripMenuItem M = (ToolStripMenuItem)F.MainMenuStrip.Items[Index];
-            M.ShowDropDown();
-            M.HideDropDown();
-            return M;
-        }
-
         /// <summary>
         /// Opens a diagram window with a graph of the frame's x and one of rotor 2's φ.
         /// </summary>
         private FDiagram Diagram()
         {
-            Menu(3).DropDownItems[0].PerformClick();
+            Menu(F, 3).DropDownItems[0].PerformClick();
             FDiagram D = vibSIMData.DiagWindows.Last();
             foreach (int Item in new[] { 0, 1 })
             {
@@ -93,7 +81,7 @@ namespace vibSIM.Tests
             Assert.Contains(P.Rotors[1].phi[0][100].ToString("G3"), Clipboard.GetText());
 
             // The Results menu lists the window and brings it to the front.
-            ToolStripItem Entry = Menu(3).DropDownItems.Cast<ToolStripItem>().Last();
+            ToolStripItem Entry = Menu(F, 3).DropDownItems.Cast<ToolStripItem>().Last();
             Assert.Same(D, Entry.Tag);
             Assert.Equal(D.Text, Entry.Text);
         }
@@ -115,7 +103,7 @@ namespace vibSIM.Tests
         [Fact]
         public void HelpTopicsOpenTheViewerOnTheirPages()
         {
-            ToolStripMenuItem Help = Menu(4);
+            ToolStripMenuItem Help = Menu(F, 4);
             Assert.Equal(vibSIMData.Resources.HelpHeadline, Help.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
             foreach (ToolStripItem Topic in Help.DropDownItems)
             {
