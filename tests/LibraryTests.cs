@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using DataHandling;
 using XMath;
@@ -57,6 +58,7 @@ namespace vibSIM.Tests
             Near(new Complex(0.44, 0.08), new Complex(1, 2) / new Complex(3, 4));
             Assert.Equal(5, new Complex(3, 4).Abs);
             Assert.True(new Complex(1, 2).Conj == new Complex(1, -2));
+            Assert.Single(new HashSet<Complex> { new Complex(1, 2), new Complex(1, 2) });
             Assert.True((Complex)null != new Complex());
             Assert.Null(Complex.CArray(new double[2], new double[3]));
         }
@@ -162,6 +164,9 @@ namespace vibSIM.Tests
             SmoothSettings S = new SmoothSettings(TWindow.WindowType.Linear, 4, 0);
             Assert.Equal(new[] { 0, 0, 0, 0, 0.25, 0.75, 1, 1, 1, 1 }, TSmoothData.Smooth(x, step, S));
             Assert.Throws<Exception>(() => TSmoothData.Smooth(x, new double[3], S));
+            // Width 10 spans ten samples, as for x spaced by 1: the third neighbour weighs 0.4.
+            double[] impulse = { 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0 };
+            Assert.Equal(0.4 / 4.2, TSmoothData.Smooth(impulse, TWindow.WindowType.Linear, 10, 0)[8], 12);
 
             int changes = 0;
             S.Changed += (sender, e) => changes++;

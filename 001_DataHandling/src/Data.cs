@@ -367,9 +367,11 @@ namespace DataHandling
 		{
 			// The last row and the last column are written outside the loops, so no tab ends a
 			// line and no line break follows the last row. A 2 by 3 matrix gives two lines with
-			// two tabs each.
+			// two tabs each. A matrix without rows or columns gives an empty text.
 			int l=p_cntr-1;
 			int m=p_cntc-1;
+			if (l<0 || m<0)
+				return "";
 			System.Text.StringBuilder mybu=new System.Text.StringBuilder
 				(p_v.GetUpperBound(0)*p_v.GetUpperBound(1)*8);
 			for (int i=0; i<l; i++)	{
@@ -389,9 +391,8 @@ namespace DataHandling
 		}
 		public bool SaveToTXT(ref string FileName, string Header)
 		{
-			System.IO.StreamWriter sw=new System.IO.StreamWriter(FileName);
-			this.SaveToStream(sw,Header);
-			sw.Close();
+			using (System.IO.StreamWriter sw=new System.IO.StreamWriter(FileName))
+				this.SaveToStream(sw,Header);
 			return true;
 		}
 		public void CopyToClipboard(string Header)

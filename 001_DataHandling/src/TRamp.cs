@@ -40,8 +40,9 @@ namespace DataHandling {
     public static double Ramp_1100_0000(double x1,double x2,double y1,double y1d, double x) {
       // a runs from 0 at x1 to 1 at x2.
       double a = (x-x1)/(x2-x1);
-      // Scales the start slope to the unit interval of a. The slope in a at a = 0 is b.
-      double b = y1d * Math.Abs(x2 - x1);
+      // Scales the start slope to the unit interval of a. The slope in a at a = 0 is b, so that
+      // the slope in x is y1d also when x2 lies below x1.
+      double b = y1d * (x2 - x1);
 
       // At a = 1 the coefficients sum to -y1 - b, so the result is exactly 0 at x2.
       return y1 + (b + (-35* y1 - 20* b + (45* b + 84 *y1 + (-36* b - 70 *y1 + (20 *y1 + 10 *b) * a) * a) * a) *a*a*a) * a;

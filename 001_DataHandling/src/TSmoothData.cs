@@ -108,9 +108,9 @@ namespace DataHandling
           // used.
           if (ni < 0)
             break;
-          // For k = 4: sx = 0.3, 0.1, 0.0 for i = 1..3. The value at i = 3 is the window edge,
-          // which many windows make 0.
-          v = 0.5 - (double)i / (k + 1);
+          // As in the non-equidistant overload, the window spans width samples: for width = 10,
+          // sx = 0.4, 0.3, 0.2 for i = 1..3.
+          v = 0.5 - (double)i / width;
           w = WinFunct(v, rtw);
           weight += w;
           sum += w * y[ni];
@@ -120,7 +120,7 @@ namespace DataHandling
           int ni = nx + i;
           if (ni >= NP)
             break;
-          v = 0.5 + (double)i / (k + 1);
+          v = 0.5 + (double)i / width;
           w = WinFunct( v, rtw);
           weight += w;
           sum += w * y[ni];

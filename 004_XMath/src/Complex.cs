@@ -198,12 +198,12 @@ namespace XMath
 		}
 
 		/// <summary>
-		/// It returns the hash code of the base object.
+		/// It returns a hash code of the two parts, so equal values have equal hash codes.
 		/// </summary>
 		/// <returns>A hash code.</returns>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return Re.GetHashCode() ^ Im.GetHashCode();
 		}
 
 		/// <summary>

@@ -128,12 +128,12 @@ namespace XMath
 		}
 
 		/// <summary>
-		/// It returns the hash code of the base object.
+		/// It returns a hash code of the coordinates, so equal vectors have equal hash codes.
 		/// </summary>
 		/// <returns>A hash code</returns>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode ();
+			return M[0].GetHashCode() ^ M[1].GetHashCode() ^ M[2].GetHashCode();
 		}
 
 		/// <summary>
@@ -386,12 +386,12 @@ namespace XMath
 		}
 
 		/// <summary>
-		/// It returns the hash code of the base object.
+		/// It returns the hash code of the coordinates, so equal points have equal hash codes.
 		/// </summary>
 		/// <returns>A hash code</returns>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode ();
+			return t.GetHashCode ();
 		}
 
 		/// <summary>
