@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using DalraRex;
 using Xunit;
@@ -195,7 +196,49 @@ namespace vibSIM.Tests
             D.Save(fn);
             using (Image I = Image.FromFile(fn))
                 Assert.Equal(D.CBWidth, I.Width);
+            // Export follows PrintLegend, not DrawLegend.
+            D.PrintLegend = false;
+            D.Save(fn);
+            byte[] WithoutLegend = File.ReadAllBytes(fn);
+            D.DrawLegend = false;
+            D.Save(fn);
+            Assert.Equal(WithoutLegend, File.ReadAllBytes(fn));
             File.Delete(fn);
+
+            // A logarithmic axis from zero has no scale: nothing is divided, and drawing ends.
+            D.yAxis.SetMinMax(0, 40);
+            D.yAxis.Division = TAxis.AxisDivision.Log;
+            Assert.True(Task.Run(() => D.DrawToBitmap(ref B)).Wait(10000));
+            Assert.Equal("", D.yAxis.NumToText(1));
+        }
+
+        [Fact]
+        public void DiagramRedrawsWhatChanges()
+        {
+            TDiagram D = new TDiagram { Size = new Size(300, 300), DrawLegend = false };
+            int Resized = 0;
+            D.SizeChanged += (s, e) => Resized++;
+            D.Size = new Size(200, 200);
+            Assert.Equal(1, Resized);
+            double[] x = { 1, 2, 3 };
+            foreach (Color c in new[] { Color.Red, Color.Blue })
+            {
+                TGraphProperties GP = ((IXYGraph)new TXYGraph(D, x, x)).GraphProperties;
+                GP.LineColor = c;
+                GP.LineWidth = 5;
+            }
+            // A graph without points draws nothing, and the others are drawn.
+            new TXYGraph(D, new double[0], new double[0]);
+            D.xAxis.SetMinMax(0, 4);
+            D.yAxis.SetMinMax(0, 4);
+            D.DrawSequence = new[] { 1, 0, 2 };
+            Bitmap B = new Bitmap(200, 200);
+            D.DrawToBitmap(B, D.ClientRectangle);
+            Point P = D.Scale(2, 2);
+            Assert.Equal(Color.Blue.ToArgb(), B.GetPixel(P.X, P.Y).ToArgb());
+            D.DrawInSequence = true;
+            D.DrawToBitmap(B, D.ClientRectangle);
+            Assert.Equal(Color.Red.ToArgb(), B.GetPixel(P.X, P.Y).ToArgb());
         }
 
         [Fact]
@@ -231,6 +274,8 @@ namespace vibSIM.Tests
                 }
             }
             G.SetDataAlign(1, GridAlign.left, true);
+            int Resized = 0;
+            G.SizeChanged += (s, e) => Resized++;
             G.StartRow = 5;
             Assert.Equal(0, G.StartRow);
             G.StartRow = 1;
@@ -242,6 +287,10 @@ namespace vibSIM.Tests
             G.DrawToBitmap(B, new Rectangle(0, 0, 300, 100));
             // Text inside the border.
             Assert.Contains(Enumerable.Range(0, 290 * 90).Select(i => B.GetPixel(5 + i % 290, 5 + i / 290)), c => c.GetBrightness() < 0.3);
+            // Too small for any cell, only the border is drawn.
+            G.Size = new Size(3, 3);
+            Assert.Equal(1, Resized);
+            G.DrawToBitmap(B, new Rectangle(0, 0, 3, 3));
         }
 
         [Fact]

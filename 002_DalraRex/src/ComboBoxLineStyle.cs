@@ -49,7 +49,7 @@ namespace DalraRex {
 			} else {
 				PenColor = this.pLineColor;
 			}
-			Pen drawPen = new Pen(PenColor, pLineWidth);
+			using Pen drawPen = new Pen(PenColor, pLineWidth);
 			// Index -1 (no item) falls through to Solid.
 			switch (e.Index) {
 				case 1:
@@ -183,9 +183,11 @@ namespace DalraRex {
 		public event DashStyleChangeEventHandler SelectedDashStyleChange;
 
 		/// <summary>
-		/// Raised on every index change, whether made by the user or in code.
+		/// Raised on every index change, whether made by the user or in code, after the standard
+		/// SelectedIndexChanged event.
 		/// </summary>
 		protected override void OnSelectedIndexChanged(EventArgs e) {
+			base.OnSelectedIndexChanged(e);
 			if (this.SelectedDashStyleChange != null) {
 				DashStyleChangeEventArgs e2 = new DashStyleChangeEventArgs();
 				e2.SelectedDashStyle = this.SelectedDashStyle;

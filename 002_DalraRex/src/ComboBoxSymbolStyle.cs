@@ -150,8 +150,8 @@ namespace DalraRex
 		///</summary>
 		protected override void OnSelectedIndexChanged(System.EventArgs e)
 		{
-			// The base method is not called, so the standard SelectedIndexChanged event is not
-			// raised by this control.
+			// The standard SelectedIndexChanged event is raised first.
+			base.OnSelectedIndexChanged(e);
 			if (SelectedSymbolShapeChange!=null)
 			{
 				SymbolShapeChangeEventArgs q=new SymbolShapeChangeEventArgs();

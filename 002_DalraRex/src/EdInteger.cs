@@ -122,7 +122,14 @@ namespace DalraRex
 					return;
 				else if ((e.Handled=Parent.SelectNextControl(this,false,true,true,true)))
 					return;
+				// The box keeps the focus: the text is taken as on leaving, and editing starts
+				// again from the value taken.
+				CancelEventArgs ce=new CancelEventArgs();
+				TB_Validating(this,ce);
+				if (ce.Cancel)
+					return;
 				TB_Validated(this,new System.EventArgs());
+				TB_Enter(this,new System.EventArgs());
 			}
 			else if (e.KeyChar==(char)27)
 			{

@@ -279,6 +279,7 @@ namespace DalraRex
 		/// resize.
 		/// </summary>
 		protected override void OnSizeChanged(System.EventArgs e) {
+			base.OnSizeChanged(e);
 			this.Refresh();
 		}
 
@@ -328,6 +329,7 @@ namespace DalraRex
 					pe.Graphics.DrawLine(PenBorder, cr, cb, cl, cb);
 					break;
 			}
+			PenBorder.Dispose();
 
 			// This inset applies to every style, so content starts 1 pixel in for None and
 			// FixedSingle and 2 pixels in for Fixed3D.
@@ -336,8 +338,9 @@ namespace DalraRex
 			cr -= 1;
 			cb -= 1;
 
-			// Until Init has run, only the border is painted.
-			if (pData == null || pHeadRow == null || pHeadCol == null) {
+			// Until Init has run, or when no pixel is left inside the border, only the border is
+			// painted.
+			if (pData == null || pHeadRow == null || pHeadCol == null || cr < cl || cb < ct) {
 				return;
 			}
 
@@ -349,6 +352,7 @@ namespace DalraRex
 			// The buffer's origin (0,0) maps to the inset corner, so DrawBuffer works in
 			// coordinates that start at zero.
 			pe.Graphics.DrawImageUnscaled(BufferBitmap, cl, ct);
+			BufferBitmap.Dispose();
 		}
 
 		/// <summary>
@@ -364,13 +368,13 @@ namespace DalraRex
 			int ct = 0;
 			int cr = BufferBitmap.Width;
 
-			Graphics BufferGraphics = Graphics.FromImage(BufferBitmap);
-			Brush br = new SolidBrush(SystemColors.WindowText);
-			SolidBrush backbr = new SolidBrush(this.BackColor);
+			using Graphics BufferGraphics = Graphics.FromImage(BufferBitmap);
+			using Brush br = new SolidBrush(SystemColors.WindowText);
+			using SolidBrush backbr = new SolidBrush(this.BackColor);
 
-			Pen PenLine = new Pen(SystemColors.ControlDark, 1);
+			using Pen PenLine = new Pen(SystemColors.ControlDark, 1);
 
-			StringFormat sfCenter = StringFormat.GenericTypographic;
+			using StringFormat sfCenter = StringFormat.GenericTypographic;
 			// Row height is measured on "Mg" so it covers both ascenders and descenders. The
 			// typographic format adds no padding.
 			int lh = BufferGraphics.MeasureString("Mg", this.Font, -1, sfCenter).ToSize().Height;
@@ -511,13 +515,13 @@ namespace DalraRex
 			}
 			#endregion
 
-			StringFormat sfLeft = new StringFormat();
+			using StringFormat sfLeft = new StringFormat();
 			sfLeft.Alignment = StringAlignment.Near;
 
-			StringFormat sfCenter2 = new StringFormat();
+			using StringFormat sfCenter2 = new StringFormat();
 			sfCenter2.Alignment = StringAlignment.Center;
 
-			StringFormat sfRight = new StringFormat();
+			using StringFormat sfRight = new StringFormat();
 			sfRight.Alignment = StringAlignment.Far;
 
 			PenLine.Color = SystemColors.ControlDark;

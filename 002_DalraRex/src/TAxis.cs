@@ -334,7 +334,7 @@ namespace DalraRex
 						try
 						{
 							// Math.Log10 returns NaN or -Infinity for values at or below zero
-							// rather than throwing, so the catch does not see those cases.
+							// rather than throwing; the check after this switch catches those.
 							fmin = Math.Log10(fmin);
 							fmax = Math.Log10(fmax);
 						}
@@ -356,6 +356,13 @@ namespace DalraRex
 							return false;
 						}
 						break;
+				}
+				// A range that is not finite, e.g. the logarithm of a minimum of zero or below,
+				// cannot be divided: the decade and fitting loops below would never end.
+				if (double.IsNaN(fmax-fmin) || double.IsInfinity(fmax-fmin))
+				{
+					pMainStepWidth = -1;
+					return false;
 				}
 				#endregion
 

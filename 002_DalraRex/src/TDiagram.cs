@@ -379,11 +379,14 @@ namespace DalraRex
             int h = g.MeasureString("Mg",this.Font).ToSize().Height;
             // The font is temporarily switched to CBTextHeight so Draw measures and lays out text
             // at the export size. It is restored right after drawing.
-            this.Font = new Font(f.FontFamily,pCBTextHeight);
+            Font ExportFont = new Font(f.FontFamily,pCBTextHeight);
+            this.Font = ExportFont;
             // Draw diagram in with virtual size
             this.Draw (g,CBRect);
             this.Font = f;
-            // copy bitmap to clipboard
+            ExportFont.Dispose();
+            g.Dispose();
+            // copy bitmap to clipboard, which keeps it
             Clipboard.SetImage (b);
 
         }
@@ -403,11 +406,15 @@ namespace DalraRex
             f = (Font)this.Font.Clone();
             int h = g.MeasureString("Mg",this.Font).ToSize().Height;
             // The same font swap and restore is used as for the clipboard export.
-            this.Font = new Font(f.FontFamily,pCBTextHeight);
+            Font ExportFont = new Font(f.FontFamily,pCBTextHeight);
+            this.Font = ExportFont;
             // Draw diagram in with virtual size
             this.Draw (g,CBRect);
             this.Font = f;
+            ExportFont.Dispose();
+            g.Dispose();
             b.Save (FileName);
+            b.Dispose();
         }
         #endregion
         #region Painting
@@ -451,12 +458,15 @@ namespace DalraRex
                     this.ClientRectangle.Size.Height!=LastClientRectangle.Size.Height ||
                     this.Changed)
             {
-                // Create Buffer
+                // Create Buffer, in place of the last one
+                pBufferBitmap.Dispose();
                 pBufferBitmap = new Bitmap(this.ClientRectangle.Size.Width,this.ClientRectangle.Size.Height);
                 // get buffer graphics
                 Graphics g = System.Drawing.Graphics.FromImage (pBufferBitmap);
-                // draw to buffer
+                // draw to buffer, with the legend shown on screen
+                pDrawOnScreen = true;
                 this.Draw (g,this.ClientRectangle);
+                pDrawOnScreen = false;
                 // create pen
                 Pen p = new Pen(SystemColors.ControlDark,1);
                 // The frame sits one pixel inside the bitmap because DrawRectangle covers Width+1
@@ -468,6 +478,8 @@ namespace DalraRex
                 g.DrawLine(p,1,r.Top+1,r.Right-1,r.Top+1);
                 g.DrawLine(p,0,r.Bottom+1,r.Right+1,r.Bottom+1);
                 g.DrawLine(p,r.Right+1,r.Bottom+1,r.Right+1,0);
+                p.Dispose();
+                g.Dispose();
                 LastClientRectangle = this.ClientRectangle;
 				
             }
@@ -482,6 +494,7 @@ namespace DalraRex
         /// </summary>
         protected override void OnSizeChanged(EventArgs e)
         {
+            base.OnSizeChanged(e);
             // SizeChanged repaints at once so the buffer is rebuilt for the new client size.
             this.Refresh ();
         }
@@ -528,9 +541,9 @@ namespace DalraRex
         /// </summary>
         public void Clear()
         {
-            // Unlike Add and Remove, clearing does not invalidate; the next repaint depends on
-            // some other change.
+            // As Add and Remove do, clearing invalidates, so the removed graphs disappear.
             Graphs.Clear();
+            Invalidate();
         }
         /// <summary>
         /// Array of indices to control the drawdown sequence, 
@@ -549,8 +562,8 @@ namespace DalraRex
                 if (value != pDrawInSequence)
                 {
                     pDrawInSequence = value;
-                    // Refresh repaints at once, but Changed is not set here, so the cached buffer
-                    // may be reused.
+                    // Changed makes Refresh redraw the buffer in the new order at once.
+                    Changed = true;
                     Refresh();
                 }
             }
@@ -561,6 +574,9 @@ namespace DalraRex
         Rectangle pCanvasRect=Rectangle.Empty;
         // Buffer grafic device
         private Graphics pBufferGraphics;
+        // True while OnPaint draws for the screen, where DrawLegend applies; print and export
+        // follow PrintLegend
+        private bool pDrawOnScreen;
         // draw virtual clients rectangle
         /// <summary>
         /// Draw diagaram with actual settings in given rectangle, Bitmaps or Printer
@@ -573,13 +589,13 @@ namespace DalraRex
             pBufferGraphics = g;
             // Resize framerect
             pFrameRect = new Rectangle (0,0,DrawRect.Size.Width-1,DrawRect.Size.Height-1);
-            SolidBrush b = new SolidBrush (this.BackColor);
+            using SolidBrush b = new SolidBrush (this.BackColor);
             pBufferGraphics.FillRectangle (b,DrawRect);
             // create text brush
-            Brush brush = new SolidBrush(SystemColors.ControlText);
+            using Brush brush = new SolidBrush(SystemColors.ControlText);
             // create midium pen
-            Pen pen = new Pen (SystemColors.ControlText,1);
-            Pen gridpen = new Pen (SystemColors.GrayText,1);
+            using Pen pen = new Pen (SystemColors.ControlText,1);
+            using Pen gridpen = new Pen (SystemColors.GrayText,1);
             // Adjust scale to ClientRectangle
             bool scaled = this.CalcScale (DrawRect);
             // Area too small for a diagram: show the title or a cross
@@ -710,7 +726,7 @@ namespace DalraRex
                 // with the canvas top.
                 s = s-yAxis.MaxTextWidth-3*h/4-h;
                 u = pCanvasRect.Top+w;
-                Matrix m2 = new Matrix ();
+                using Matrix m2 = new Matrix ();
                 m2.Rotate (-90);
                 pBufferGraphics.Transform = m2;
                 pBufferGraphics.DrawString (yAxis.Caption,this.Font,brush,-u,s);
@@ -811,17 +827,9 @@ namespace DalraRex
                 // filled with the back colour at alpha 200 so the grid shows through faintly.
                 Rectangle back = new Rectangle(imgRect.X-h/2,imgRect.Y-h/2,imgRect.Width+h,imgRect.Height+h);
                 Color c = Color.FromArgb(200,this.BackColor);
-                pBufferGraphics.FillRectangle( new SolidBrush(c) ,back);
-                try
-                {
-                    Metafile mf = new Metafile ("xxx.wmf");
-                    pBufferGraphics.DrawImage (mf,imgRect);
-                    mf.Dispose();
-                }
-                catch
-                {
-                    pBufferGraphics.DrawImage (this.BackgroundImage,imgRect);
-                }
+                using (SolidBrush backbrush = new SolidBrush(c))
+                    pBufferGraphics.FillRectangle(backbrush,back);
+                pBufferGraphics.DrawImage (this.BackgroundImage,imgRect);
                 pBufferGraphics.DrawRectangle (gridpen,back);
             }
             #endregion
@@ -845,7 +853,7 @@ namespace DalraRex
             // Reset clip
             pBufferGraphics.ResetClip();
             // If we have graphs and some are visible we need a legend 
-            if (pDrawLegend && Graphs.Count>0)
+            if ((pDrawOnScreen ? pDrawLegend : pPrintLegend) && Graphs.Count>0)
                 // Collect visible Graphs in order of sequence
             {
                 // count visible Graphs
@@ -945,7 +953,8 @@ namespace DalraRex
                         break;
                 }
                 Color cb = Color.FromArgb(200,this.BackColor);
-                pBufferGraphics.FillRectangle( new SolidBrush(cb) ,r);
+                using (SolidBrush legendbrush = new SolidBrush(cb))
+                    pBufferGraphics.FillRectangle(legendbrush,r);
                 pBufferGraphics.DrawRectangle (gridpen,r);
                 // Clipping to the legend box keeps long labels and graphics inside it.
                 pBufferGraphics.SetClip (r);
@@ -1382,7 +1391,8 @@ namespace DalraRex
         }
         public void DrawToBitmap (ref Bitmap bmp)
         {
-            this.Draw (Graphics.FromImage(bmp),new Rectangle (0,0,bmp.Width,bmp.Height));
+            using (Graphics g = Graphics.FromImage(bmp))
+                this.Draw (g,new Rectangle (0,0,bmp.Width,bmp.Height));
         }
         #endregion
 

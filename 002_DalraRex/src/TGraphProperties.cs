@@ -367,7 +367,7 @@ namespace DalraRex
 		/// <param name="Pos"></param>
 		public void DrawSymbol(Graphics buf, Point Pos)
 		{
-			DrawSymbol(buf,new Point[1] {Pos},SymbolEdgePen,SymbolFillBrush);
+			DrawSymbol(buf,new Point[1] {Pos});
 		}
 
 		/// <summary>
@@ -391,7 +391,10 @@ namespace DalraRex
 		/// <param name="Pos"></param>
 		public void DrawSymbol(Graphics buf, Point[] Pos)
 		{
-			DrawSymbol(buf,Pos,SymbolEdgePen,SymbolFillBrush);
+			// The pen and brush made here are released after drawing.
+			using Pen EdgePen=SymbolEdgePen;
+			using Brush FillBrush=SymbolFillBrush;
+			DrawSymbol(buf,Pos,EdgePen,FillBrush);
 		}
 
 		/// <summary>
@@ -407,13 +410,14 @@ namespace DalraRex
 			// The path and matrix are reset on each pass, so one pair of objects is reused for
 			// every point.
 			if (pSymbolShape==SymbolShape.None) return;
-			GraphicsPath gp=new GraphicsPath();
-			Matrix m=new Matrix();
+			using GraphicsPath gp=new GraphicsPath();
+			using Matrix m=new Matrix();
 
 			switch(pSymbolShape)
 			{
 				case SymbolShape.Dot:
 				{
+					using SolidBrush DotBrush=new SolidBrush(Pen.Color);
 					for (int i=0;i<Pos.Length;i++)
 					{
 						m.Reset();
@@ -424,7 +428,7 @@ namespace DalraRex
 						gp.Transform(m);
 						// A dot is a 1x1 pixel filled with the edge pen colour; the fill brush is
 						// not used.
-						buf.FillPath(new SolidBrush(Pen.Color),gp);
+						buf.FillPath(DotBrush,gp);
 					}
 					break;
 				}

@@ -117,7 +117,7 @@ namespace DalraRex
 					// Drop lines end at the lower left corner of the adjusted axis range, not at
 					// the value zero.
 					Point o=d.Scale(d.xAxis.adjmin,d.yAxis.adjmin);
-					GraphicsPath gp=new GraphicsPath();
+					using GraphicsPath gp=new GraphicsPath();
 					if (pxLine)
 					{
 						for (int i=0;i<pxData.Length;i++)
@@ -145,10 +145,11 @@ namespace DalraRex
 			}
 			if (!pxLine && !pyLine && p.Width>0.0)
 			{
-				GraphicsPath gp=new GraphicsPath();
-				gp.AddLines(Pos);
+				using GraphicsPath gp=new GraphicsPath();
 				try
 				{
+					// Without points there is no line, and AddLines throws.
+					gp.AddLines(Pos);
 					buf.DrawPath(p,gp);
 				}
 				catch{}
@@ -160,7 +161,9 @@ namespace DalraRex
 				pGraphProperties.ApplySymbolEdgePen(ref p);
 				Brush b=pGraphProperties.SymbolFillBrush;
 				pGraphProperties.DrawSymbol(buf,Pos,p,b);
+				b.Dispose();
 			}
+			p.Dispose();
 		}
 
 		void IXYGraph.DrawLegendGraphic(Graphics buf, Rectangle DrawRect)
@@ -175,7 +178,9 @@ namespace DalraRex
 				Brush b=pGraphProperties.SymbolFillBrush;
 				pGraphProperties.DrawSymbol(buf,new Point(x1,y1),p,b);
 				pGraphProperties.DrawSymbol(buf,new Point(x2,y2),p,b);
+				b.Dispose();
 			}
+			p.Dispose();
 		}
 
 		void IXYGraph.MinMax(out double xmin, out double xmax, out double ymin, out double ymax)

@@ -478,12 +478,11 @@ namespace DalraRex
 		private EventHandler pPassData;
 		private EventHandler pEndEdit;
 		/// <summary>
-		/// Closes the inline editor: hides the shared control and removes every handler Edit
-		/// attached, so the same control can serve another node without old handlers still firing
-		/// for this one.
+		/// Closes the inline editor: removes every handler Edit attached, so the same control can
+		/// serve another node without old handlers still firing for this one, then hides the shared
+		/// control. Hiding a focused control raises Leave, which must no longer pass the value.
 		/// </summary>
 		internal void EndEdit(object sender, EventArgs e) {
-			pControl.Visible=false;
 			pControl.Leave-=pEndEditAndPassData;
 			pControl.KeyPress-=pFilterKeyPress;
 			if(pControl is ComboBox) {
@@ -495,6 +494,7 @@ namespace DalraRex
 			if(pControl is NumericUpDown) {
 				((NumericUpDown)pControl).ValueChanged-=pPassData;
 			}
+			pControl.Visible=false;
 			CurrentData=null;
 			// A node already removed from its tree has no view to clear; CurrentData is reset
 			// before this point either way.

@@ -40,13 +40,14 @@ namespace DalraRex
     }
 
     public void Remove(XTreeNode d) {
-      // Unlike Add and Insert, removal and the indexer setter leave the owner's text unchanged.
+      // As Add and Insert do, removal and the indexer setter refresh the owner's text.
       List.Remove(d);
+      this.pOwner.UpdateText();
     }
 
     public XTreeNode this[int i] {
       get {return (XTreeNode) List[i];}
-      set {List[i] = value;}
+      set {List[i] = value; this.pOwner.UpdateText();}
     }
   }
 }
