@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -61,6 +62,19 @@ namespace vibSIM.Tests
         }
 
         /// <summary>
+        /// Keeps the window messages going until Done, or for a minute at most.
+        /// </summary>
+        internal static void Wait(Func<bool> Done)
+        {
+            DateTime End = DateTime.Now.AddSeconds(60);
+            while (!Done() && DateTime.Now < End)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>
         /// Calculates P and keeps the window messages going until the run has ended.
         /// </summary>
         internal static TSolverEventArgs Run(TProject P, Action Start)
@@ -68,12 +82,7 @@ namespace vibSIM.Tests
             TSolverEventArgs Result = null;
             P.SolverFinished += (s, e) => Result = e;
             Start();
-            DateTime End = DateTime.Now.AddSeconds(60);
-            while ((Result == null || P.Calculating) && DateTime.Now < End)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
+            Wait(() => Result != null && !P.Calculating);
             Assert.NotNull(Result);
             return Result;
         }
@@ -91,6 +100,9 @@ namespace vibSIM.Tests
                 TV.SelectedNode = TV.Nodes[0];
                 ToolStripMenuItem Calculate = Menu(F, 2);
                 Run(P, () => Calculate.DropDownItems[0].PerformClick());
+                // The listeners after the test's own have heard of the end too: the project can be
+                // edited again.
+                Wait(() => Find<Panel>(F, "XPControl").Enabled);
 
                 Form Progress = Application.OpenForms.OfType<FSolverProgress>().Single();
                 Application.DoEvents();
@@ -133,6 +145,20 @@ namespace vibSIM.Tests
             Assert.Equal(Round(P.Time), Round(Q.Time));
             Assert.Equal(Round(P.Rotors[1].alpha[0]), Round(Q.Rotors[1].alpha[0]));
             Assert.Equal(Round(P.Frame.y[2]), Round(Q.Frame.y[2]));
+            // ... also where the decimal separator is a comma.
+            CultureInfo Culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Q = vibSIMData.OpenTextFile(fn);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = Culture;
+            }
+            Assert.Equal(Round(P.Time), Round(Q.Time));
+            Assert.Equal(Round(P.Rotors[1].alpha[0]), Round(Q.Rotors[1].alpha[0]));
+            Assert.Equal(new[] { 0, 0.1 }, Q.Rotors[1].Excenter2Actualisation.Data[0]);
         }
 
         private static double[] Round(double[] v)

@@ -82,6 +82,17 @@ namespace vibSIM.Tests
         }
 
         [Fact]
+        public void TreeSortsFrameRotorsBearingAndFriction()
+        {
+            TProject P = vibSIMData.NewProject();
+            P.AddRotor(new TRotor());
+            TreeView Tree = new TreeView();
+            Tree.Nodes.AddRange(new TInputBase[] { P.Friction, P.Bearing, P.Rotors[0], P.Frame }.Select(t => new TreeNode { Tag = t }).ToArray());
+            XTreeView.SortByTag(Tree.Nodes);
+            Assert.Equal(new TInputBase[] { P.Frame, P.Rotors[0], P.Bearing, P.Friction }, Tree.Nodes.Cast<TreeNode>().Select(n => n.Tag));
+        }
+
+        [Fact]
         public void EditorsWriteIntoTheModel()
         {
             using (FMain F = new FMain())
@@ -145,6 +156,8 @@ namespace vibSIM.Tests
                 R.Excenter1.Mass = 10 + i;
                 R.Excenter2.Mass = 5;
                 R.Excenter2.Radius = 0.1;
+                R.DriveMaxRPM = 1500 + i;
+                R.DrivePower = 200;
             }
             P.Rotors[0].Excenter2Actualisation.FileName = Motion();
             P.Rotors[1].ItemIsSuspended = true;
@@ -162,6 +175,8 @@ namespace vibSIM.Tests
             Assert.Equal(2, Q.Rotors.Count);
             Assert.Equal(new[] { 0.5, 1.5 }, Q.Rotors.Select(r => r.PosXi));
             Assert.Equal(new[] { 10.0, 11.0 }, Q.Rotors.Select(r => r.Excenter1.Mass));
+            Assert.Equal(new[] { 1500.0, 1501 }, Q.Rotors.Select(r => r.DriveMaxRPM));
+            Assert.Equal(new[] { 200.0, 200 }, Q.Rotors.Select(r => r.DrivePower));
             Assert.Equal(new[] { false, true }, Q.Rotors.Select(r => r.ItemIsSuspended));
             Assert.Equal(new[] { 0, 0.5, 1 }, Q.Rotors[0].Excenter2Actualisation.Data[0]);
             Assert.Equal(new[] { 0.0, 10, 20 }, Q.Rotors[0].Excenter2Actualisation.Data[1]);
@@ -185,6 +200,10 @@ namespace vibSIM.Tests
             Assert.Null(vibSIMData.OpenTextFile(fn));
             Assert.Equal(vibSIMErrors.TOpenFileResult.NoData, vibSIMData.OpenFileResult);
             File.WriteAllText(fn, "0 1\n1 2 3 4 5 6 7 8\n");
+            Assert.Null(vibSIMData.OpenTextFile(fn));
+            Assert.Equal(vibSIMErrors.TOpenFileResult.ReadError, vibSIMData.OpenFileResult);
+            // A result block with fewer lines than its header tells.
+            File.WriteAllText(fn, "0 0 0 0 1\n1 2 3 4 5 6 7 8\nC Result: 2\n");
             Assert.Null(vibSIMData.OpenTextFile(fn));
             Assert.Equal(vibSIMErrors.TOpenFileResult.ReadError, vibSIMData.OpenFileResult);
             Assert.Equal("no data in file bad.vsp", string.Format(vibSIMData.Resources.OpenFileMsg.FindMsg(vibSIMErrors.TOpenFileResult.NoData), "bad.vsp"));
@@ -216,6 +235,11 @@ namespace vibSIM.Tests
             Assert.False(M.DataAvailable());
             M.FileName = fn;
             Assert.Equal(new[] { 0.0, 10, 20 }, M.Data[1]);
+            // A comma is a decimal separator too.
+            File.WriteAllText(fn, "0 0\n0,5 10,5\n");
+            M.FileName = fn;
+            Assert.Equal(new[] { 0, 0.5 }, M.Data[0]);
+            Assert.Equal(new[] { 0, 10.5 }, M.Data[1]);
         }
 
         [Fact]

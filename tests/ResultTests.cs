@@ -84,6 +84,34 @@ namespace vibSIM.Tests
             ToolStripItem Entry = Menu(F, 3).DropDownItems.Cast<ToolStripItem>().Last();
             Assert.Same(D, Entry.Tag);
             Assert.Equal(D.Text, Entry.Text);
+
+            // Once no graph uses the project, the table is empty.
+            Find<TabControl>(D, "tabControl1").SelectedIndex = 0;
+            Find<Button>(D, "BtRemoveGraph").PerformClick();
+            Find<Button>(D, "BtRemoveGraph").PerformClick();
+            Assert.Empty(Diag.Graphs);
+            Assert.Equal(0, Tab.RowCount);
+        }
+
+        [Fact]
+        public void HighlightLeavesTheLineWidthAsSet()
+        {
+            FDiagram D = Diagram();
+            ComboBox Graphs = Find<ComboBox>(D, "CBGraph");
+            NumericUpDown Width = Find<NumericUpDown>(D, "NUDLineWidth");
+            TDiagram Diag = Find<TDiagram>(D, "Diag");
+            Width.Value = 3;
+            Graphs.SelectedIndex = 0;
+            Graphs.SelectedIndex = 1;
+            // The selected graph is drawn twice as wide for a moment; the control shows its width.
+            Assert.Equal(6, Diag.Graphs[1].GraphProperties.LineWidth);
+            Assert.Equal(3, Width.Value);
+            DateTime End = DateTime.Now.AddSeconds(1);
+            CalculationTests.Wait(() => DateTime.Now > End);
+            Assert.Equal(3, Diag.Graphs[1].GraphProperties.LineWidth);
+            Width.Value = 4;
+            Graphs.SelectedIndex = 0;
+            Assert.Equal(4, Diag.Graphs[1].GraphProperties.LineWidth);
         }
 
         [Fact]
@@ -113,6 +141,24 @@ namespace vibSIM.Tests
                 Assert.Contains("<h1>", File.ReadAllText(Page));
             }
             vibSIMData.HTMLViewer.Hide();
+
+            // Only the user's closing is turned into hiding.
+            using (Viewer V = new Viewer())
+            {
+                Assert.False(V.Closes(CloseReason.UserClosing));
+                Assert.True(V.Closes(CloseReason.WindowsShutDown));
+            }
+        }
+
+        /// <summary>A help viewer that is asked to close from the test.</summary>
+        private class Viewer : FHTMLViewer
+        {
+            public bool Closes(CloseReason Reason)
+            {
+                FormClosingEventArgs e = new FormClosingEventArgs(Reason, false);
+                OnFormClosing(e);
+                return !e.Cancel;
+            }
         }
     }
 }

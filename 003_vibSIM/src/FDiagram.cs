@@ -229,7 +229,8 @@ namespace vibSIM
 				CBLineColor.SelectedItem = SelGraph.GraphProperties.LineColor;
 				CBLineColor.Enabled = true;
 				//
-				NUDLineWidth.Value = (decimal)SelGraph.GraphProperties.LineWidth;
+				// A highlighted graph is shown with its own width, not the doubled one.
+				NUDLineWidth.Value = (decimal)(SelGraph == HighlightGraph ? HLGOrigWidth : SelGraph.GraphProperties.LineWidth);
 				NUDLineWidth.Enabled = true;
 				//
 				NUDDecimals.Value = (decimal)SelGraph.TabDecimals;
@@ -428,9 +429,13 @@ namespace vibSIM
 				}
 			}
 			CBTabProject.SelectedIndex = selidx;
-			//
+			// A project that is no longer offered, e.g. because no graph uses it any more, is no
+			// longer shown in the table.
 			if (selidx < 0)
+			{
 				CBTabProject.Text = "";
+				SelTabProject = null;
+			}
 			//
 			if (CBTabProject.Items.Count < 1)
 			{
@@ -630,7 +635,8 @@ namespace vibSIM
 				return;
 			if (SelGraph == null)
 				return;
-			//
+			// The highlight ends first, so that its end does not undo the new width.
+			UnHighlight();
 			SelGraph.GraphProperties.LineWidth = (float)NUDLineWidth.Value;
 			//
 			Diag.Invalidate();
@@ -666,6 +672,8 @@ namespace vibSIM
 			if (HighlightGraph == null)
 				return;
 			HighlightGraph.GraphProperties.LineWidth = HLGOrigWidth;
+			// No graph is highlighted any more, so a later UnHighlight restores nothing.
+			HighlightGraph = null;
 			Diag.Invalidate();
 			THighlight.Enabled = false;
 		}

@@ -161,10 +161,13 @@ namespace vibSIM
         }
 
         /// <summary>
-        /// Cancelling keeps the form from being disposed, so it can be shown again.
+        /// Cancelling keeps the form from being disposed, so it can be shown again. Only the
+        /// user's closing is cancelled; the end of the program or of Windows is not held up.
         /// </summary>
         private void FHTMLViewer_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (e.CloseReason != CloseReason.UserClosing)
+                return;
             this.Hide();
             e.Cancel = true;
         }

@@ -1851,9 +1851,9 @@ namespace vibSIM
         {
           string Msg = vibSIMData.Resources.OpenFileMsg.FindMsg(vibSIMData.OpenFileResult);
           if (Msg == "") Msg = "error";
-          // The message resource takes the file name as {0}. An empty lookup falls back to
-          // "error".
-          MessageBox.Show(string.Format(Msg, Path.GetFileName(this.OFD.FileName)));
+          // The message resource takes the name of the failed file as {0}. An empty lookup
+          // falls back to "error".
+          MessageBox.Show(string.Format(Msg, Path.GetFileName(this.OFD.FileNames[i])));
         } // else of ok
       } // for i
       // P holds what the last file returned, so only that project is selected and checked against
@@ -1865,7 +1865,7 @@ namespace vibSIM
         {
           string Msg = vibSIMData.Resources.OpenFileMsg.FindMsg(vibSIMErrors.TOpenFileResult.VersionConflict);
           if (Msg == "") Msg = "error";
-          MessageBox.Show(string.Format(Msg, Path.GetFileName(this.OFD.FileName)));
+          MessageBox.Show(string.Format(Msg, Path.GetFileName(P.FileName)));
         } // if version 2
       } // if not null
     } // MIFileOpen_Click
@@ -2599,15 +2599,15 @@ namespace vibSIM
       if (R.Excenter1.ItemHasWarnings)
         foreach (UInt64 Warning in Enum.GetValues(typeof(TExcenter.TWarnings)))
           if ((Warning != 0) && ((R.Excenter1.Warnings & Warning) == Warning))
-            this.AppendInfo(((TExcenter.TWarnings)Warning).ToString(), Color.Red);
+            this.AppendInfo(((TExcenter.TWarnings)Warning).ToString(), Color.Yellow);
       if (R.Excenter2.ItemHasWarnings)
         foreach (UInt64 Warning in Enum.GetValues(typeof(TExcenter.TWarnings)))
           if ((Warning != 0) && ((R.Excenter2.Warnings & Warning) == Warning))
-            this.AppendInfo(((TExcenter.TWarnings)Warning).ToString(), Color.Red);
+            this.AppendInfo(((TExcenter.TWarnings)Warning).ToString(), Color.Yellow);
       if (R.Excenter2Actualisation.ItemHasWarnings)
         foreach (UInt64 Warning in Enum.GetValues(typeof(TExcenterActualisation.TWarnings)))
           if ((Warning != 0) && ((R.Excenter2Actualisation.Warnings & Warning) == Warning))
-            this.AppendInfo(((TExcenterActualisation.TWarnings)Warning).ToString(), Color.Red);
+            this.AppendInfo(((TExcenterActualisation.TWarnings)Warning).ToString(), Color.Yellow);
 
     } // ShowData(TRotor)
     #endregion

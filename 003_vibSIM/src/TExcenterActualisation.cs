@@ -145,7 +145,7 @@ namespace vibSIM
       try
       {
         string Line;
-        System.IO.StreamReader SR = new System.IO.StreamReader(fn);
+        using System.IO.StreamReader SR = new System.IO.StreamReader(fn);
         // Bestimme die anzahl Datenzeilen
         int Index = 0;
         while ((Line = SR.ReadLine()) != null)
@@ -164,10 +164,9 @@ namespace vibSIM
           System.Text.RegularExpressions.MatchCollection Matches = regex.Matches(Line);
           if (Matches.Count > 1)
           {
-            // The dot is replaced by the current culture's decimal separator so that Double.Parse
-            // accepts it.
-            Data[0][Index] = Double.Parse(Matches[0].Value.Replace(".", System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator));
-            Data[1][Index] = Double.Parse(Matches[1].Value.Replace(".", System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator));
+            // A comma is read as the decimal separator, as a dot is, whatever the culture.
+            Data[0][Index] = Double.Parse(Matches[0].Value.Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture);
+            Data[1][Index] = Double.Parse(Matches[1].Value.Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture);
             Index++;
           }
         }

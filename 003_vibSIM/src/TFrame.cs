@@ -54,21 +54,22 @@ namespace vibSIM
         /// </summary>
         public int CompareTo(object C)
         {
+            // The frame sorts before rotors, bearing and friction, as their CompareTo reports.
             if (C is TFrame)
             {
                 return (0);
             }
             else if (C is TRotor)
             {
-                return (+1);
+                return (-1);
             }
             else if (C is TBearing)
             {
-                return (+1);
+                return (-1);
             }
             else if (C is TFriction)
             {
-                return (+1);
+                return (-1);
             }
             else
             {

@@ -300,7 +300,7 @@ namespace vibSIM {
 				return; // exit without code; nothing to draw to
 			}
 			
-			Pen drawPen = this.pGraphProperties.LinePen;
+			using Pen drawPen = this.pGraphProperties.LinePen;
 			Point[] dPoints = new Point[x.Length];
 			
 			for (int i = 0; i < x.Length; i++) {
@@ -308,11 +308,11 @@ namespace vibSIM {
 			}
 			
 			if (drawPen.Width > 0) {
-				GraphicsPath npath = new GraphicsPath();
-				npath.AddLines(dPoints);
-				// Drawing errors are swallowed, so one bad graph does not stop the rest of the
-				// diagram from painting.
+				using GraphicsPath npath = new GraphicsPath();
+				// Drawing errors, and AddLines without points, are swallowed, so one bad graph
+				// does not stop the rest of the diagram from painting.
 				try {
+					npath.AddLines(dPoints);
 					buf.DrawPath(drawPen, npath);
 				} catch {
 				}
@@ -326,7 +326,7 @@ namespace vibSIM {
 			int x1 = DrawRect.X + DrawRect.Width;
 			int y1 = y0;
 			
-			Pen drawPen = this.pGraphProperties.LinePen;
+			using Pen drawPen = this.pGraphProperties.LinePen;
 			buf.DrawLine(drawPen, x0, y0, x1, y1);
 		}
 

@@ -608,13 +608,14 @@ namespace vibSIM
 		/// </summary>
 		public void TerminateSolver()
 		{
-			// Without a running calculation there is no live process to kill. The status set here
-			// is then passed on by SolverExited, which still runs on exit.
-			if (!pCalculating)
+			// Without a running calculation, or once the solver has exited and only its results
+			// are read, there is no live process to kill. The status is set before the kill, so
+			// that SolverExited, which runs on exit, passes it on and then resets it.
+			if (!pCalculating || Solver.HasExited)
 				return;
-			Solver.Kill();
 			pSolverStatus = vibSIMErrors.TSolverStatus.SolverTerminatedByUser;
 			pSolverProgress = 0;
+			Solver.Kill();
 		}
 
 
@@ -625,10 +626,6 @@ namespace vibSIM
             // solver that never started has nothing to wait for.
             if (pSolverStatus != vibSIMErrors.TSolverStatus.SolverStartFailed)
                 Solver.WaitForExit();
-            Solver.Close();
-
-            Solver.Dispose();
-            pCalculating = false;
 			// A run reporting OK may end before its last progress line reached 1, so listeners get
 			// a final 100% progress event.
 			if ((pSolverStatus == vibSIMErrors.TSolverStatus.OK) && pSolverProgress<1)
@@ -661,7 +658,7 @@ namespace vibSIM
 			Regex SearchNumber = new Regex("[\\+\\-]?\\d+([\\.|,]\\d*)?([e|E][\\+\\-]?\\d+)?");
 			try
 			{
-				StreamReader MyReader = new StreamReader(Fl);
+				using StreamReader MyReader = new StreamReader(Fl);
 				int numberOfRotors = 0;
 				int numberOfAlpha = 0;
 				for (int i = 0; i < Rotors.Count; i++)
@@ -770,6 +767,9 @@ namespace vibSIM
 			catch
 			{
 				pCalculationSuccessful = false;
+				// Results that cannot be read make a run that the solver reported as good fail.
+				if (pSolverStatus == vibSIMErrors.TSolverStatus.OK)
+					pSolverStatus = vibSIMErrors.TSolverStatus.Unspecified;
 			}
 			File.Delete(Fl);
 			// Results read from the file match the current project state, so the
@@ -780,17 +780,22 @@ namespace vibSIM
 				vibSIMData.DiagWindows[i].ShowChanges();
 			Fl = pSolverPath + Path.DirectorySeparatorChar + "vib.err";
 			File.Delete(Fl);
-            if (this.SolverFinished_Event != null)
-            {
-                this.SolverFinished_Event(this, new TSolverEventArgs(pSolverStatus, pSolverProgress, pSolverElapsedTime));
-            }
-            // Handlers are dropped after each run, so callers must subscribe again for every
-            // Calculate call.
+            // The run ends before its listeners are told: its handlers are dropped, so callers
+            // must subscribe again for every Calculate call, and the status is reset, so that a
+            // run started now, even by a listener, is not touched by this one. The event still
+            // carries the final status and elapsed time.
+            TSolverFinished Finished = SolverFinished_Event;
+            TSolverEventArgs Args = new TSolverEventArgs(pSolverStatus, pSolverProgress, pSolverElapsedTime);
             SolverFinished_Event = null;
             SolverProgressed_Event = null;
-            // Reset last so handlers of the finished event still see the final status and a
-            // running elapsed time.
             pSolverStatus = vibSIMErrors.TSolverStatus.SolverNotRunning;
+            Solver.Close();
+            Solver.Dispose();
+            pCalculating = false;
+            if (Finished != null)
+            {
+                Finished(this, Args);
+            }
         }
 
 

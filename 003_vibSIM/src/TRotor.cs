@@ -442,19 +442,20 @@ namespace vibSIM
 
 
         /// <summary>
-        /// Drive power (W).
+        /// Drive power (W). It has its own slot, 6, since slot 4 holds DriveMaxRPM, which the
+        /// editor sets and project files store there.
         /// </summary>
         public double DrivePower
         {
             get
             {
-                return this.pRealParam[4];
+                return this.pRealParam[6];
             }
             set
             {
-                if ((this.pRealParam[4] != value) && (value >= 0))
+                if ((this.pRealParam[6] != value) && (value >= 0))
                 {
-                    this.pRealParam[4] = value;
+                    this.pRealParam[6] = value;
                     this.MarkAsChanged();
                 }
             }

@@ -508,118 +508,126 @@ namespace vibSIM
 			// Ergebnisdatei laden
 			// Daten zu neujustierten Exzentern einlesen
 
-			i = 0;	//Zeilenindex
-			// An alpha block is one header line holding the rotor index and a row count, followed
-			// by that many lines with two reals each.
-			while (i < InputAlphas.Count)
+			// A block that does not fit its header makes the file unreadable.
+			try
 			{
-				M1 = ReNumber.Matches(InputAlphas[i++]);
-				alpha = int.Parse(M1[0].Value);
-				dummy = int.Parse(M1[1].Value);
-
-				// A block for an out-of-range rotor is skipped by row count, which keeps i aligned
-				// with the next header.
-				if ((alpha > -1) && (alpha < Project.Rotors.Count))
+				i = 0;	//Zeilenindex
+				// An alpha block is one header line holding the rotor index and a row count, followed
+				// by that many lines with two reals each.
+				while (i < InputAlphas.Count)
 				{
-					Project.Rotors[alpha].Excenter2Actualisation.Data[0] = new double[dummy];
-					Project.Rotors[alpha].Excenter2Actualisation.Data[1] = new double[dummy];
+					M1 = ReNumber.Matches(InputAlphas[i++]);
+					alpha = int.Parse(M1[0].Value);
+					dummy = int.Parse(M1[1].Value);
 
-					for (k2 = 0; k2 < dummy; k2++)
+					// A block for an out-of-range rotor is skipped by row count, which keeps i aligned
+					// with the next header.
+					if ((alpha > -1) && (alpha < Project.Rotors.Count))
 					{
-						M2 = ReRealNumber.Matches(InputAlphas[i++]);
-						// Double.Parse here follows the current culture, unlike
-						// NumberIO.StrToDouble above, and any parse failure is outside the try
-						// block.
-						Project.Rotors[alpha].Excenter2Actualisation.Data[0][k2] = Double.Parse(M2[0].Value);
-						Project.Rotors[alpha].Excenter2Actualisation.Data[1][k2] = Double.Parse(M2[1].Value);
-					}
-				}
-				else
-				{
-					i += dummy;	// Zeilen uebergehen
-				}
-			}
-			// End Daten zu neujustierten Exzentern einlesen
+						Project.Rotors[alpha].Excenter2Actualisation.Data[0] = new double[dummy];
+						Project.Rotors[alpha].Excenter2Actualisation.Data[1] = new double[dummy];
 
-
-
-			// Berechnungsergebnisse einlesen
-			i = 0;	//Zeilenindex
-			// A result block is a header with row count n. Each row holds time, three x, three y
-			// and three psi for the frame, then three phi per unsuspended rotor, then three alpha
-			// per rotor that also has an active Excenter2 with actualisation data. Example: two
-			// unsuspended rotors with one alpha rotor give 1 + 9 + 6 + 3 = 19 values.
-			while (i < InputResults.Count)
-			{
-				M1 = ReNumber.Matches(InputResults[i++]);
-				n = int.Parse(M1[0].Value);
-
-				// Each further result block reallocates these arrays, so only the last block is
-				// kept.
-				Project.Time = new double[n];
-				for (k = 0; k < 3; k++)
-				{
-					Project.Frame.x[k] = new double[n];
-					Project.Frame.y[k] = new double[n];
-					Project.Frame.psi[k] = new double[n];
-				}
-				for (r = 0; r < Project.Rotors.Count; r++)
-				{
-					if (!Project.Rotors[r].IsSuspended)
-					{
-						for (k2 = 0; k2 < 3; k2++)
+						for (k2 = 0; k2 < dummy; k2++)
 						{
-							Project.Rotors[r].phi[k2] = new double[n];
-							Project.Rotors[r].alpha[k2] = new double[n];
+							M2 = ReRealNumber.Matches(InputAlphas[i++]);
+							// As the parameters above, numbers are read with a point or a comma,
+							// whatever the culture.
+							Project.Rotors[alpha].Excenter2Actualisation.Data[0][k2] = NumberIO.StrToDouble(M2[0].Value);
+							Project.Rotors[alpha].Excenter2Actualisation.Data[1][k2] = NumberIO.StrToDouble(M2[1].Value);
 						}
 					}
+					else
+					{
+						i += dummy;	// Zeilen uebergehen
+					}
 				}
+				// End Daten zu neujustierten Exzentern einlesen
 
-				for (l = 0; l < n; l++)
+
+
+				// Berechnungsergebnisse einlesen
+				i = 0;	//Zeilenindex
+				// A result block is a header with row count n. Each row holds time, three x, three y
+				// and three psi for the frame, then three phi per unsuspended rotor, then three alpha
+				// per rotor that also has an active Excenter2 with actualisation data. Example: two
+				// unsuspended rotors with one alpha rotor give 1 + 9 + 6 + 3 = 19 values.
+				while (i < InputResults.Count)
 				{
-					M2 = ReRealNumber.Matches(InputResults[i++]);
+					M1 = ReNumber.Matches(InputResults[i++]);
+					n = int.Parse(M1[0].Value);
 
-					j = 0;
-
-					Project.Time[l] = Double.Parse(M2[j++].Value);
-
+					// Each further result block reallocates these arrays, so only the last block is
+					// kept.
+					Project.Time = new double[n];
 					for (k = 0; k < 3; k++)
 					{
-						Project.Frame.x[k][l] = Double.Parse(M2[j++].Value);
+						Project.Frame.x[k] = new double[n];
+						Project.Frame.y[k] = new double[n];
+						Project.Frame.psi[k] = new double[n];
 					}
-					for (k = 0; k < 3; k++)
-					{
-						Project.Frame.y[k][l] = Double.Parse(M2[j++].Value);
-					}
-					for (k = 0; k < 3; k++)
-					{
-						Project.Frame.psi[k][l] = Double.Parse(M2[j++].Value);
-					}
-
 					for (r = 0; r < Project.Rotors.Count; r++)
 					{
 						if (!Project.Rotors[r].IsSuspended)
 						{
 							for (k2 = 0; k2 < 3; k2++)
 							{
-								Project.Rotors[r].phi[k2][l] = Double.Parse(M2[j++].Value);
-							}
-						}
-					}
-					for (r = 0; r < Project.Rotors.Count; r++)
-					{
-						if (!Project.Rotors[r].IsSuspended && Project.Rotors[r].Excenter2.Active && Project.Rotors[r].Excenter2Actualisation.DataAvailable())
-						{
-							for (k2 = 0; k2 < 3; k2++)
-							{
-								Project.Rotors[r].alpha[k2][l] = Double.Parse(M2[j++].Value);
+								Project.Rotors[r].phi[k2] = new double[n];
+								Project.Rotors[r].alpha[k2] = new double[n];
 							}
 						}
 					}
 
+					for (l = 0; l < n; l++)
+					{
+						M2 = ReRealNumber.Matches(InputResults[i++]);
+
+						j = 0;
+
+						Project.Time[l] = NumberIO.StrToDouble(M2[j++].Value);
+
+						for (k = 0; k < 3; k++)
+						{
+							Project.Frame.x[k][l] = NumberIO.StrToDouble(M2[j++].Value);
+						}
+						for (k = 0; k < 3; k++)
+						{
+							Project.Frame.y[k][l] = NumberIO.StrToDouble(M2[j++].Value);
+						}
+						for (k = 0; k < 3; k++)
+						{
+							Project.Frame.psi[k][l] = NumberIO.StrToDouble(M2[j++].Value);
+						}
+
+						for (r = 0; r < Project.Rotors.Count; r++)
+						{
+							if (!Project.Rotors[r].IsSuspended)
+							{
+								for (k2 = 0; k2 < 3; k2++)
+								{
+									Project.Rotors[r].phi[k2][l] = NumberIO.StrToDouble(M2[j++].Value);
+								}
+							}
+						}
+						for (r = 0; r < Project.Rotors.Count; r++)
+						{
+							if (!Project.Rotors[r].IsSuspended && Project.Rotors[r].Excenter2.Active && Project.Rotors[r].Excenter2Actualisation.DataAvailable())
+							{
+								for (k2 = 0; k2 < 3; k2++)
+								{
+									Project.Rotors[r].alpha[k2][l] = NumberIO.StrToDouble(M2[j++].Value);
+								}
+							}
+						}
+
+					}
 				}
+				// end Berechnungsergebnisse
 			}
-			// end Berechnungsergebnisse
+			catch
+			{
+				pOpenFileResult = TOpenFileResult.ReadError;
+				return null;
+			}
 
 			Project.pCalculationSuccessful = InputResults.Count > 0;
 			Project.SetUnchangedSinceSave();
@@ -699,11 +707,12 @@ namespace vibSIM
 			}
 			try
 			{
-				Project.Encode();
-				sw.Write(Project.ToText(false));
-				// If Write throws, sw is not closed here and the file handle stays open until
-				// finalisation.
-				sw.Close();
+				// The file is closed also when Write throws.
+				using (sw)
+				{
+					Project.Encode();
+					sw.Write(Project.ToText(false));
+				}
 			}
 			catch
 			{
@@ -747,8 +756,9 @@ namespace vibSIM
 			XmlSerializer serializer = new XmlSerializer(typeof(TProject));
 			try
 			{
-				serializer.Serialize(tw, Project);
-				tw.Close();
+				// The writer, and with it the file, is closed also when Serialize throws.
+				using (tw)
+					serializer.Serialize(tw, Project);
 			}
 			catch
 			{
