@@ -117,19 +117,8 @@ namespace DalraRex
 		{
 			if (e.KeyChar=='\r')
 			{
-				if (LeaveOnEnterKey)
-				if ((e.Handled=Parent.SelectNextControl(this,true,true,true,true)))
-					return;
-				else if ((e.Handled=Parent.SelectNextControl(this,false,true,true,true)))
-					return;
-				// The box keeps the focus: the text is taken as on leaving, and editing starts
-				// again from the value taken.
-				CancelEventArgs ce=new CancelEventArgs();
-				TB_Validating(this,ce);
-				if (ce.Cancel)
-					return;
-				TB_Validated(this,new System.EventArgs());
-				TB_Enter(this,new System.EventArgs());
+				// Enter is taken as in EdDouble, whose steps call this class's validation.
+				base.TB_KeyPress(sender,e);
 			}
 			else if (e.KeyChar==(char)27)
 			{
